@@ -4,7 +4,6 @@ using System.Text;
 using System.IO;
 using System.Xml;
 using System.Xml.Schema;
-using System.Diagnostics;
 
 using Torritix.Tuning.Common.Foundation;
 using Torritix.Tuning.Common.Business;
@@ -346,12 +345,16 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
 
                     if (reader.IsStartElement(Z_Sever))
                     {
-                        // There are 1 attribute for this node: "id"
+                        // There are 2 attributes for this node: "id" and "FSType"
                         while (reader.MoveToNextAttribute())
                         {
                             if (reader.Name == Z_id)
                             {
                                 outGroup.ID = reader.Value;
+                            }
+                            else if (reader.Name == Z_SType)
+                            {
+                                outGroup.LoadGroupSetType = reader.Value.ToType();
                             }
                         }
                     }
@@ -524,6 +527,12 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                             DBObjects outDBs;
                             Read(reader, out outDBs);
                             outSet.DBObjs = outDBs;
+                        }
+                        else if (reader.IsStartElement(Z_DataTypes))
+                        {
+                            ObservableCollection<DataTypeInfo> outDataTypes;
+                            Read(reader, out outDataTypes);
+                            outSet.DataTypes = outDataTypes;
                         }
                         else if (reader.IsStartElement(Z_CreateTime))
                         {
@@ -702,7 +711,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                     }
                     reader.MoveToContent();
 
-                    if (reader.IsEmptyElement)
+                    if (reader.IsEmptyElement && reader.Name == Z_Rule)
                     {
                         isEmptyElement = true;
                     }
@@ -895,7 +904,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
 
                     reader.MoveToContent();
 
-                    if (reader.IsEmptyElement)
+                    if (reader.IsEmptyElement && reader.Name == Z_Classification)
                     {
                         isEmptyElement = true;
                     }
@@ -1611,6 +1620,8 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
             if (TBaseXMLOperator.gotoNode(reader, Z_BatchSQL))
             {
                 outBatch = new BatchSQL();
+                // A self-closing <BatchSQL id=".."/> stops after its attributes.
+                bool isEmptyElement = reader.IsEmptyElement;
                 do
                 {
                     //Exit the loop for End-Element "BatchSQL"
@@ -1673,7 +1684,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                         }
                     }
 
-                } while (reader.Read());
+                } while (!isEmptyElement && reader.Read());
             }
         }
 
@@ -1683,7 +1694,8 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
             if (TBaseXMLOperator.gotoNode(reader, Z_DBObject))
             {
                 outDBObj = new DBObject();
-
+                // A self-closing <DBObject id=".."/> stops after its attributes.
+                bool isEmptyElement = reader.IsEmptyElement;
                 do
                 {
                     //Exit the loop for End-Element "DBObject"
@@ -1761,6 +1773,29 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                         }
                     }
 
+                } while (!isEmptyElement && reader.Read());
+            }
+        }
+
+        private static void Read(XmlReader reader, out ObservableCollection<DataTypeInfo> aDataTypes)
+        {
+            aDataTypes = new ObservableCollection<DataTypeInfo>();
+            if (TBaseXMLOperator.gotoNode(reader, Z_DataTypes))
+            {
+                do
+                {
+                    // Exit the loop for End-Element "Datatypes"
+                    if ((reader.NodeType == XmlNodeType.EndElement) && (reader.Name == Z_DataTypes)) break;
+                    reader.MoveToContent();
+
+                    if (reader.IsStartElement(Z_DataType))
+                    {
+                        DataType type;
+                        Enum.TryParse<DataType>(reader.GetAttribute(Z_node), out type);
+                        int each;
+                        Int32.TryParse(reader.GetAttribute(Z_each), out each);
+                        aDataTypes.Add(new DataTypeInfo() { CurrentDataType = type, NumOfEachReturn = each });
+                    }
                 } while (reader.Read());
             }
         }
@@ -1828,7 +1863,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                     if ((reader.NodeType == XmlNodeType.EndElement) && (reader.Name == Z_SQL)) break;
                     reader.MoveToContent();
 
-                    if (reader.IsEmptyElement)
+                    if (reader.IsEmptyElement && reader.Name == Z_SQL)
                     {
                         isEmptyElement = true;
                     }
@@ -2566,8 +2601,8 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
             {
                 _Writer.WriteAttributeString(Z_id, aGroup.ID);
             }
-            // DEFAULT is implied when the attribute is absent, so it is not written.
-            if (aGroup.LoadGroupSetType != LoadGroupSetType.DEFAULT)
+            // None is implied when the attribute is absent, so it is not written.
+            if (aGroup.LoadGroupSetType != SourceType.None)
             {
                 _Writer.WriteAttributeString(Z_SType, aGroup.LoadGroupSetType.ToString());
             }
@@ -2598,14 +2633,14 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
             {
                 _Writer.WriteAttributeString(Z_id, aSet.ID);
             }
-            // Created is the implied state when status is absent.
-            if (aSet.State != SetState.Created)
+            // None is the implied state when status is absent.
+            if (aSet.State != SetState.None)
             {
                 _Writer.WriteAttributeString(Z_status, aSet.State.ToString());
             }
 
             //Set.SetListType
-            if (aSet.SSourceType != SourceType.PlanCache)
+            if (aSet.SSourceType != SourceType.None)
             {
                 _Writer.WriteAttributeString(Z_SType, aSet.SSourceType.ToString());
             }

@@ -1,6 +1,5 @@
 using System.Waf.Foundation;
 using Torritix.Tuning.Common.Foundation;
-using Torritix.Tuning.SQLSvr.Domain.FindSQL.ViewModels;
 
 namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
 {

@@ -172,8 +172,8 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
                                     isErrorNode = true;
                                     // The Error element's own text is used as the message, and a
                                     // later Message child overrides it.
-                                    aMessage = TBaseXMLOperator.readNodeValue(aReader);
                                     aType = aReader.GetAttribute(C_Errtype);
+                                    aMessage = TBaseXMLOperator.readNodeValue(aReader);
                                 }
                                 // Child names are matched only after an Error element has been
                                 // seen. The Error element itself also falls into this check but

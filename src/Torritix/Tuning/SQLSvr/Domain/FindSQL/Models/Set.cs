@@ -2,15 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Waf.Foundation;
-using System.Windows;
-using System.Windows.Controls;
 using Torritix.Tuning.Common.Foundation.Utils;
 using Torritix.Tuning.SQLSvr.Business.Common;
-using Torritix.Tuning.SQLSvr.Business.Common.Utils;
 using Torritix.Tuning.SQLSvr.Domain.Common;
-using Torritix.Tuning.SQLSvr.Domain.FindSQL.Common;
-using Torritix.Tuning.SQLSvr.Domain.FindSQL.ViewModels;
-using Torritix.Tuning.SQLSvr.Domain.FindSQL.Views;
 
 namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
 {
@@ -431,7 +425,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
                 this.SQLCounters = aData.SQLCounters;         
             }
             
-            if (aData.DataTypes != null)
+            if (CollectionUtils.HasElement(aData.DataTypes))
             {
                 DataTypes = aData.DataTypes;
             }
