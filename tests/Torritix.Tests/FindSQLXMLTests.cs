@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using Torritix.Tuning.SQLSvr.Business.Common;
 using Torritix.Tuning.SQLSvr.Domain.Common;
@@ -68,7 +69,7 @@ namespace Torritix.Tests
                 ChartOptionTopNValue = 10,
                 ChartOptionTopNPercentageValue = 12.5,
                 ChartOptionTopNConsumption = 0.25,
-                ChartCurrentConsumption = 3,
+                ChartCurrentConsumption = 3.5,
                 ChartOptionDisplaySQLRange = ChartDisplaySQLRange.Custom,
                 ChartOptionDisplaySQLNumber = 20,
                 DisplayGoalName = "total_logical_reads",
@@ -119,6 +120,10 @@ namespace Torritix.Tests
         [Fact]
         public void SetListWrittenIsReadBack()
         {
+            // Numbers are written culture-invariant, whatever the user's decimal separator.
+            CultureInfo culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            culture.NumberFormat.NumberDecimalSeparator = ",";
+            CultureInfo.CurrentCulture = culture;
             ObservableCollection<Set> sets;
             FindSQLXML.Read(FindSQLXML.Write(new ObservableCollection<Set>() { NewPlanCacheSet(), NewSQLProfilerSet() }), out sets);
 
@@ -139,7 +144,7 @@ namespace Torritix.Tests
             Assert.Equal(new[] { "BatchSQLs:100" }, plan.DataTypes.Select(type => type.CurrentDataType + ":" + type.NumOfEachReturn));
 
             ChartOptionSetting chart = plan.SetChartOptionDictionary[SummaryPage.TopBatch];
-            Assert.Equal(new object[] { ChartTopNSettingMode.TopPercentage, 10, 12.5, 0.25, 3.0, ChartDisplaySQLRange.Custom, 20, "total_logical_reads" },
+            Assert.Equal(new object[] { ChartTopNSettingMode.TopPercentage, 10, 12.5, 0.25, 3.5, ChartDisplaySQLRange.Custom, 20, "total_logical_reads" },
                 new object[] { chart.ChartOptionTopNSettingMode, chart.ChartOptionTopNValue, chart.ChartOptionTopNPercentageValue, chart.ChartOptionTopNConsumption, chart.ChartCurrentConsumption, chart.ChartOptionDisplaySQLRange, chart.ChartOptionDisplaySQLNumber, chart.DisplayGoalName });
             Assert.Equal(new[] { false, false, true, true }, new[] { chart.ChartOptionOneCheck, chart.ChartOptionTwoCheck, chart.ChartOptionThreeCheck, chart.ChartOptionFourCheck });
             Assert.Equal(new[] { PercentageViewType.PercentageInServer, PercentageViewType.ValuePercentageInBatch, PercentageViewType.PercentageInObject }, new[] { chart.SummaryGridDisplayMode, chart.DetailGridDisplayMode, chart.StatisticGridDisplayMode });

@@ -13,17 +13,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
         /// </summary>
         public static void MergeClassificationSummary(IList<ClassificationSummary> aTarget, IEnumerable<ClassificationSummary> aSource)
         {
-            if (aSource != null)
-            {
-                foreach (ClassificationSummary item in aSource)
-                {
-                    int index = aTarget.IndexOf(item);
-                    if (index >= 0)
-                        aTarget[index].Merge(item);
-                    else
-                        aTarget.Add(item);
-                }
-            }
+            MergeInto(aTarget, aSource, (target, item) => target.Merge(item));
         }
 
         /// <summary>
@@ -32,13 +22,21 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
         /// </summary>
         public static void MergeRuleSummary(IList<RuleSummary> aTarget, IEnumerable<RuleSummary> aSource)
         {
+            MergeInto(aTarget, aSource, (target, item) => target.Merge(item));
+        }
+
+        /// <summary>
+        /// Items match by Equals.
+        /// </summary>
+        static void MergeInto<T>(IList<T> aTarget, IEnumerable<T> aSource, Action<T, T> aMerge)
+        {
             if (aSource != null)
             {
-                foreach (RuleSummary item in aSource)
+                foreach (T item in aSource)
                 {
                     int index = aTarget.IndexOf(item);
                     if (index >= 0)
-                        aTarget[index].Merge(item);
+                        aMerge(aTarget[index], item);
                     else
                         aTarget.Add(item);
                 }

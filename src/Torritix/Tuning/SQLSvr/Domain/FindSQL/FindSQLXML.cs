@@ -2840,13 +2840,12 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                 _Writer.WriteEndElement();
 
                 _Writer.WriteStartElement(Z_ChartCurrentConsumption);
-                _Writer.WriteCData(chartOptionSettings[type].ChartCurrentConsumption.ToString());
+                _Writer.WriteCData(TBaseCommon.DoubleToStrWithConversion(chartOptionSettings[type].ChartCurrentConsumption));
                 _Writer.WriteEndElement();
 
                 _Writer.WriteStartElement(Z_ChartTopNPercentageValue);
                 // Doubles use the conversion helper so that they round-trip through
-                // TryParseDoubleWithConversion on read. ChartCurrentConsumption above uses plain
-                // ToString instead.
+                // TryParseDoubleWithConversion on read.
                 _Writer.WriteCData(TBaseCommon.DoubleToStrWithConversion(chartOptionSettings[type].ChartOptionTopNPercentageValue));
                 _Writer.WriteEndElement();
 
