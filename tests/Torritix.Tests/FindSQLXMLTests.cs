@@ -99,7 +99,7 @@ namespace Torritix.Tests
         {
             SQLProfilerCriteria criteria = new SQLProfilerCriteria();
             criteria.TraceSources.Add(new TraceSource() { SourceType = TraceSourceType.TraceFile, SourcePath = "C:\\trace\\a.trc" });
-            criteria.TraceSources.Add(new TraceSource() { SourceType = TraceSourceType.TraceTable, ConnectionProfile = Profile, TraceTableName = "T1", SchemaName = "dbo", DatabaseName = "TraceDB" });
+            criteria.TraceSources.Add(new TraceSource() { SourceType = TraceSourceType.TraceTable, ConnectionProfile = Profile, TraceTableName = "T1", SchemaName = "dbo", DatabaseName = "TraceDB", ErrorType = ErrorType.MissColumn });
             FilterCriteria root = new FilterCriteria("OR");
             criteria.FilterCriteria = new ObservableCollection<FilterCriteria>()
             {
@@ -163,8 +163,8 @@ namespace Torritix.Tests
             Set profiler = sets[1];
             Assert.Equal(new object[] { "2", SetState.SCFillingSQL, SourceType.SQLProfiler, "Trace" }, new object[] { profiler.ID, profiler.State, profiler.SSourceType, profiler.SetName });
             SQLProfilerCriteria profilerCriteria = Assert.IsType<SQLProfilerCriteria>(profiler.Criteria);
-            Assert.Equal(new[] { "TraceFile|C:\\trace\\a.trc||||", "TraceTable||" + Profile + "|T1|dbo|TraceDB" },
-                profilerCriteria.TraceSources.Select(s => string.Join("|", s.SourceType, s.SourcePath, s.ConnectionProfile, s.TraceTableName, s.SchemaName, s.DatabaseName)));
+            Assert.Equal(new[] { "TraceFile|C:\\trace\\a.trc|||||None", "TraceTable||" + Profile + "|T1|dbo|TraceDB|MissColumn" },
+                profilerCriteria.TraceSources.Select(s => string.Join("|", s.SourceType, s.SourcePath, s.ConnectionProfile, s.TraceTableName, s.SchemaName, s.DatabaseName, s.ErrorType)));
             FilterCriteria[] filters = profilerCriteria.FilterCriteria.ToArray();
             Assert.Equal(3, filters.Length);
             Assert.Equal(new bool?[] { true, false, false }, filters.Select(f => f.IsRootNood));
@@ -172,6 +172,40 @@ namespace Torritix.Tests
             Assert.All(filters.Skip(1), f => Assert.Equal(filters[0].ID, f.ParentID));
             Assert.Equal(new[] { "Database Name|Not Like|tempdb%", "Duration|Greater Than Or Equal|100" },
                 filters.Skip(1).Select(f => string.Join("|", f.OperatorName.DisplayName, f.OperatorType.DisplayName, f.OperatorValue)));
+        }
+
+        [Fact]
+        public void EmptyListsWrittenDoNotSwallowWhatFollows()
+        {
+            // No databases, no trace source yet, and no rule (filtering by classification type).
+            Set plan = NewPlanCacheSet();
+            ((PlanCacheCriteria)plan.Criteria).DatabaseList.Clear();
+            Set trace = NewSQLProfilerSet();
+            ((SQLProfilerCriteria)trace.Criteria).TraceSources.Clear();
+            Set byType = NewPlanCacheSet();
+            byType.ID = "3";
+            byType.ClassificationFilterSettings.RuleSummary.Clear();
+            ObservableCollection<Set> sets;
+            FindSQLXML.Read(FindSQLXML.Write(new ObservableCollection<Set>() { plan, trace, byType }), out sets);
+
+            Assert.Equal(new[] { "1:Nightly", "2:Trace", "3:Nightly" }, sets.Select(s => s.ID + ":" + s.SetName));
+            Assert.Equal(new[] { "3", "4" }, sets[0].Batchs.Select(batch => batch.ID));
+            Assert.Equal(500, ((PlanCacheCriteria)sets[0].Criteria).TotalRows);
+            Assert.Equal(3, ((SQLProfilerCriteria)sets[1].Criteria).FilterCriteria.Count);
+            Assert.Empty(sets[2].ClassificationFilterSettings.RuleSummary);
+            Assert.False(sets[2].DashboardSearchSummary.DashboardGroupOptionDict[DashboardGroupType.SQLClassification].IsGroupExpand);
+        }
+
+        [Fact]
+        public void SetLoadedWithoutRuleListSavesAgain()
+        {
+            Set loaded = ReadOne(@"<Sets><Set id=""8""><ClassificationOptionSettings><ClassificationList>
+                <Classification type=""Complex"" IsSelected=""true""/></ClassificationList></ClassificationOptionSettings><Name>Loaded</Name></Set></Sets>");
+            Assert.Null(loaded.ClassificationFilterSettings.RuleSummary);
+
+            Set saved = ReadOne(FindSQLXML.Write(loaded));
+            Assert.Equal("Loaded", saved.SetName);
+            Assert.Equal(new[] { "Complex:True" }, saved.ClassificationFilterSettings.ClassificationSummary.Select(c => c.ClassificationType + ":" + c.IsSelected));
         }
 
         const string EngineSet = @"<?xml version=""1.0""?>

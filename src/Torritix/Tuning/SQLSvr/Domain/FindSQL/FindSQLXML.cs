@@ -1176,6 +1176,9 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                 // Name element is ignored.
                 Enum.TryParse<TraceSourceType>(reader.GetAttribute(Z_Type), out type);
                 aSource.SourceType = type;
+                ErrorType eType = ErrorType.None;
+                Enum.TryParse<ErrorType>(reader.GetAttribute(Z_ErrorType), out eType);
+                aSource.ErrorType = eType;
                 // A self-closing <SourceItem/> has no children, and reading on would run past it.
                 if (!reader.IsEmptyElement)
                 {
@@ -2499,7 +2502,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                         break;
                 }
             }
-            _writer.WriteEndElement();//Child Collection
+            _writer.WriteFullEndElement();//Child Collection
 
             // The filter is written only when there is a root plus at least one child.
             // SingleOrDefault throws if more than one root is flagged.
@@ -2556,7 +2559,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                 _writer.WriteAttributeString(Z_Include, db.Include.ToString());
                 _writer.WriteEndElement();
             }
-            _writer.WriteEndElement();//Child Collection
+            _writer.WriteFullEndElement();//Child Collection
 
             TBaseXMLOperator.WriteNode(_writer, Z_NumberOfSQLFilter, aCriteria.NumberOfSQLFilter.ToString());
             // The final false argument is passed through to WriteNode for the numeric row counts,
@@ -2779,14 +2782,15 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
             }
             _Writer.WriteEndElement();
             _Writer.WriteStartElement(Z_RuleList);
-            foreach (var ruleSummary in aFilterSettings.RuleSummary)
+            // A set loaded without a RuleList has a null RuleSummary, written as an empty list.
+            foreach (var ruleSummary in aFilterSettings.RuleSummary ?? Enumerable.Empty<RuleSummary>())
             {
                 _Writer.WriteStartElement(Z_Rule);
                 _Writer.WriteAttributeString(Z_RuleID, ruleSummary.RuleID);
                 _Writer.WriteAttributeString(Z_IsSelected, ruleSummary.IsSelected.ToString());
                 _Writer.WriteEndElement();
             }
-            _Writer.WriteEndElement();
+            _Writer.WriteFullEndElement();
             _Writer.WriteEndElement();
             _Writer.WriteEndElement();
         }
