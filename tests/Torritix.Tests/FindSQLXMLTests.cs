@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
@@ -359,6 +360,8 @@ namespace Torritix.Tests
             ObservableCollection<TraceSource> read;
             FindSQLXML.Read(FindSQLXML.Write(sources), out read);
             Assert.Equal(sources, read);
+            // Equal sources hash alike.
+            Assert.Contains(read[0], new HashSet<TraceSource>(sources));
         }
 
         [Fact]

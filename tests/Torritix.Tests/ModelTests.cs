@@ -58,10 +58,19 @@ namespace Torritix.Tests
             Assert.Equal(9, Assert.Single(target.DashboardSearchSummary.RecommendPointDict[SummaryPage.TopSQL]["cpu"]).TotalSQL);
             Assert.False(target.DashboardSearchSummary.DashboardGroupOptionDict[DashboardGroupType.CustomFilter].IsGroupExpand);
 
+            target.SetAction = FSUIAction.TotalAdd;
+            target.Progress = new Progress();
             Set clone = target.Clone();
             Assert.Equal(target, clone);
+            Assert.Contains(clone, new HashSet<Set>() { target });
             Assert.Same(target.SQLs, clone.SQLs);
-            Assert.Equal(new object[] { "New", SetState.SCAllFilled, false }, new object[] { clone.SetName, clone.State, clone.IsDeleted });
+            Assert.Equal(new object[] { "New", SetState.SCAllFilled, false, FSUIAction.TotalAdd }, new object[] { clone.SetName, clone.State, clone.IsDeleted, clone.SetAction });
+            Assert.Same(target.SQLCounters, clone.SQLCounters);
+            Assert.Same(target.Progress, clone.Progress);
+            Assert.Same(target.DashboardSearchSummary, clone.DashboardSearchSummary);
+            Assert.Same(target.SummaryRecommendPointsDict, clone.SummaryRecommendPointsDict);
+            Assert.Contains(new ClassificationSummary() { ClassificationType = TClassificationType.Complex }, new HashSet<ClassificationSummary>(target.ClassificationSummary));
+            Assert.Contains(new RecommendPointItem() { SQLID = 1 }, new HashSet<RecommendPointItem>(target.DashboardSearchSummary.RecommendPointDict[SummaryPage.TopSQL]["cpu"]));
         }
 
         [Fact]
@@ -104,6 +113,13 @@ namespace Torritix.Tests
             // Blank text, typeNone and a zero stat value keep what was there.
             Assert.Equal(new object[] { "select 1", "3", "9", TClassificationType.Complex, 10.0, 4.0, "2", "3" },
                 new object[] { sql.SQLText, sql.RefBatchID, sql.RefObjectID, sql.ClassificationType, sql.SQLActaulStatList["cpu"].Value, sql.SQLActaulStatList["reads"].Value, sql.SQLKeyList["k"], sql.SQLKeyList["j"] });
+            // The merged zero leaves the shown value following the kept one.
+            Assert.Equal("10", sql.SQLActaulStatList["cpu"].DisplayValue);
+            Assert.Contains(new WorkloadSQL("1"), new HashSet<BaseSQL>() { sql });
+            // A later non-numeric parent ID shows no number.
+            sql.RefObjectID = "x";
+            sql.RefBatchID = "y";
+            Assert.Equal(new[] { "", "" }, new[] { sql.RefObjectDisplayName.DisplayName, sql.RefBatchDisplayName.DisplayName });
 
             BatchSQL batch = new BatchSQL("3") { SQLsList = new ObservableCollection<WorkloadSQL>() { new WorkloadSQL("1") }, ClassificationType = new ClassificationTypeCounter(2, 1, 1, 0, 0) };
             batch.Update(new BatchSQL("3") { SQLTextShort = "exec p", SQLsList = new ObservableCollection<WorkloadSQL>() { new WorkloadSQL("1") { SQLText = "x" }, new WorkloadSQL("2") }, ClassificationType = new ClassificationTypeCounter() });
@@ -171,6 +187,7 @@ namespace Torritix.Tests
             Assert.Equal("1 Search (Plan Cache: 1, SQL Trace: 0)", new GroupCounter() { SearchTimes = 1, PlanCacheCount = 1 }.ToString());
 
             Group clone = group.Clone();
+            Assert.Contains(clone, new HashSet<Group>() { group });
             Assert.Equal(new object[] { "g1", "x_sa@SRV01(SQLNative)", "sa", SourceType.PlanCache }, new object[] { clone.ID, clone.ServerName, clone.LoginName, clone.LoadGroupSetType });
             Assert.Same(counter, clone.GroupCounter);
             Assert.Null(clone.AuthMode);
@@ -207,6 +224,7 @@ namespace Torritix.Tests
             Assert.Equal(new[] { "a", "b", "SQL-2", "SQL-10" }, names.Select(n => n.ToString()));
             Assert.Equal("", new SQLNameObject("SQL", "x").DisplayName);
             Assert.Equal("SQL-8", new WorkloadSQL("7").SQLName);
+            Assert.Equal("", new DBObject("9").SQLName);
         }
 
         [Fact]

@@ -355,12 +355,11 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
 		}
 
 		/// <summary>
-		/// The hash stays reference-based, so equal IDs can hash differently; hashed collections
-		/// will not find a match by ID.
+		/// Hashes the ID, as Equals compares it, so equal models hash alike.
 		/// </summary>
 		public override Int32 GetHashCode()
 		{
-			return base.GetHashCode();
+			return this.ID == null ? 0 : this.ID.GetHashCode();
 		}
 
 		/// <summary>
@@ -664,10 +663,10 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
 						}
 						else
 						{
-							// Int32.Parse throws when the ID is not numeric, because
-							// ParseSQLDisplayID then returns an empty string; the first assignment
-							// path tolerates that, this one does not.
-							this.FRefObjectDisplayName.DisplayID = Int32.Parse(BaseSQL.ParseSQLDisplayID(this.FRefObjectID));
+							// A non-numeric ID gives an empty ParseSQLDisplayID, and no id, as on
+							// the first assignment.
+							Int32 displayID;
+							this.FRefObjectDisplayName.DisplayID = Int32.TryParse(BaseSQL.ParseSQLDisplayID(this.FRefObjectID), out displayID) ? displayID : SQLNameObject.C_Detaul_DisplayID;
 						}
 						this.RaisePropertyChanged(() => RefObjectDisplayName);
 					}
@@ -696,9 +695,9 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
 						}
 						else
 						{
-							// Int32.Parse throws for a non-numeric batch ID, since
-							// ParseSQLDisplayID returns an empty string in that case.
-							this.FRefBatchDisplayName.DisplayID = Int32.Parse(BaseSQL.ParseSQLDisplayID(this.FRefBatchID));
+							// A non-numeric batch ID gives no id, as on the first assignment.
+							Int32 displayID;
+							this.FRefBatchDisplayName.DisplayID = Int32.TryParse(BaseSQL.ParseSQLDisplayID(this.FRefBatchID), out displayID) ? displayID : SQLNameObject.C_Detaul_DisplayID;
 						}
 						this.RaisePropertyChanged(() => RefBatchDisplayName);
 					}
@@ -1083,15 +1082,14 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
 		{
 			get
 			{
-				// The name object is created only once Name is non-empty, so this getter can
-				// return null, and SQLName would then throw; after creation a later Name change
-				// does not rebuild it.
+				// The name object is kept only once Name is non-empty; until then an empty one
+				// is given, so SQLName never sees a null. A Name change rebuilds it.
 				if (FSQLNameObj == null
 					&& String.IsNullOrEmpty(this.Name) == false)
 				{
 					FSQLNameObj = new SQLNameObject(Name);
 				}
-				return FSQLNameObj;
+				return FSQLNameObj ?? new SQLNameObject();
 			}
 		}
 
@@ -1128,8 +1126,8 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
 				{
 					this.FName = value;
 					this.RaisePropertyChanged(() => Name);
-					// Tells bindings to re-read SQLNameObj, though the cached object is not
-					// recreated once it exists.
+					// Drops the cached name object, and tells bindings to re-read SQLNameObj.
+					this.FSQLNameObj = null;
 					this.RaisePropertyChanged("SQLNameObj");
 				}
 			}
@@ -1347,11 +1345,16 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
 		}
 
 		/// <summary>
-		/// Summaries are matched by classification type alone; GetHashCode is not overridden.
+		/// Summaries are matched by classification type alone, and hash by it too.
 		/// </summary>
 		public override bool Equals(Object obj)
 		{
 			return obj is ClassificationSummary && ((ClassificationSummary)obj).ClassificationType == this.ClassificationType;
+		}
+
+		public override Int32 GetHashCode()
+		{
+			return this.ClassificationType.GetHashCode();
 		}
 	}
 	#endregion Classification Type Summary Model

@@ -161,9 +161,8 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
 
         public override int GetHashCode()
         {
-            // The hash uses object identity while Equals uses ID, so two equal groups can hash
-            // differently and hash-based lookups by ID may miss.
-            return base.GetHashCode();
+            // Hashes the ID, as Equals compares it, so equal groups hash alike.
+            return this.ID == null ? 0 : this.ID.GetHashCode();
         }
 
 

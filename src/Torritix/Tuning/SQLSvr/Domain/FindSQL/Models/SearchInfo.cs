@@ -46,9 +46,10 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
             if (null == this.AllSearches.SingleOrDefault(aSearch.ID))
             {
                 this.AllSearches.Add(aSearch);
-                // The same instance goes into the per-source list. If SSourceType is None, this is
-                // the "all" list again and the search is added twice.
-                this.SearchesHoster[aSearch.SSourceType].Add(aSearch);
+                // The same instance goes into the per-source list, unless SSourceType is None,
+                // whose list is the "all" list itself.
+                if (aSearch.SSourceType != SourceType.None)
+                    this.SearchesHoster[aSearch.SSourceType].Add(aSearch);
             }
         }
 
@@ -369,8 +370,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
         }
 
         /// <summary>
-        /// Equality is by SQLID alone. GetHashCode is not overridden, so hash-based collections
-        /// will not group items this way.
+        /// Equality is by SQLID alone, and so is the hash.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -378,6 +378,11 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
                 return ((RecommendPointItem)obj).SQLID.Equals(this.SQLID);
             else
                 return false;
+        }
+
+        public override int GetHashCode()
+        {
+            return this.SQLID.GetHashCode();
         }
 
         /// <summary>

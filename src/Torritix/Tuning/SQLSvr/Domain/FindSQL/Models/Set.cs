@@ -375,6 +375,11 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
                     DashBoardClassificationSummary = this.DashBoardClassificationSummary,
                     RuleSummary = this.RuleSummary,
                     ClassificationFilterSettings = this.ClassificationFilterSettings,
+                    DashboardSearchSummary = this.DashboardSearchSummary,
+                    SummaryRecommendPointsDict = this.SummaryRecommendPointsDict,
+                    SQLCounters = this.SQLCounters,
+                    Progress = this.FProgress,
+                    SetAction = this.FSetAction,
                     FIsDeleted = FIsDeleted
                 };
             
@@ -622,7 +627,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.ID == null ? 0 : this.ID.GetHashCode();
         }
 
         /// <summary>

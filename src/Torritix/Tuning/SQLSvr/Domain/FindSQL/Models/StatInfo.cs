@@ -141,11 +141,10 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
             {
                 this.DisplayShortName = statInfo.DisplayShortName;
             }
-            // This goes through the getter, which is never null once Value is formatted, so the
-            // formatted text is copied as DisplayValue.
-            if (statInfo.DisplayValue != null)
+            // The field, not the getter, so an unset DisplayValue keeps following this Value.
+            if (statInfo.FDisplayValue != null)
             {
-                this.DisplayValue = statInfo.DisplayValue;
+                this.DisplayValue = statInfo.FDisplayValue;
             }
             if (statInfo.Percentage != 0)
             {

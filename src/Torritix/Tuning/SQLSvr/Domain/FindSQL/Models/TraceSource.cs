@@ -74,7 +74,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return System.HashCode.Combine(FSourceType, FSourcePath, FConnectionProfile, FDatabaseName, FSchemaName, FTraceTableName);
         }
     }
 }
