@@ -88,6 +88,9 @@ namespace Torritix.Tests
             Assert.Same(existing, set.SetChartOptionDictionary[SummaryPage.TopSQL]);
             Assert.Equal(new object[] { 7, 0.5, PercentageViewType.PercentageInBatch }, new object[] { existing.ChartOptionTopNValue, existing.ChartOptionTopNPercentageValue, existing.SummaryGridDisplayMode });
             Assert.Same(added, set.SetChartOptionDictionary[SummaryPage.TopBatch]);
+            existing.ChartOptionTopNConsumption = 3.5;
+            ChartOptionSetting copy = existing.Clone();
+            Assert.Equal(new object[] { 7, 0.5, 3.5, PercentageViewType.PercentageInBatch }, new object[] { copy.ChartOptionTopNValue, copy.ChartOptionTopNPercentageValue, copy.ChartOptionTopNConsumption, copy.SummaryGridDisplayMode });
 
             set.SummaryRecommendPointsDict[SummaryPage.TopSQL] = Points("srvA", 1, 3);
             set.SummaryRecommendPointsDict[SummaryPage.TopBatch] = Points("srvA", 4, 4);

@@ -1006,6 +1006,8 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
             if (TBaseXMLOperator.gotoNode(reader, Z_BatchSQL))
             {
                 outBatch = new BatchSQL();
+                // A self-closing <BatchSQL id=".."/> stops after its attributes.
+                bool isEmptyElement = reader.IsEmptyElement;
                 do
                 {
                     if (reader.NodeType == XmlNodeType.EndElement && reader.Name == Z_BatchSQL) break;
@@ -1056,7 +1058,7 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
                         outBatch.SQLsID = _SQLsID;
                     }
                 }
-                while (reader.Read());
+                while (!isEmptyElement && reader.Read());
             }
         }
 
@@ -1066,6 +1068,8 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
             if (TBaseXMLOperator.gotoNode(reader, Z_DBObject))
             {
                 outDBObj = new DBObject();
+                // A self-closing <DBObject id=".."/> stops after its attributes.
+                bool isEmptyElement = reader.IsEmptyElement;
                 do
                 {
                     if (reader.NodeType == XmlNodeType.EndElement && reader.Name == Z_DBObject) break;
@@ -1130,7 +1134,7 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
                         outDBObj.SQLsID = _SQLsID;
                     }
                 }
-                while (reader.Read());
+                while (!isEmptyElement && reader.Read());
             }
         }
 
@@ -1185,6 +1189,8 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
             if (TBaseXMLOperator.gotoNode(reader, Z_SQL))
             {
                 outSQL = new WorkloadSQL();
+                // A self-closing <SQL id=".."/> stops after its attributes.
+                bool isEmptyElement = reader.IsEmptyElement;
                 do
                 {
                     if (reader.NodeType == XmlNodeType.EndElement && reader.Name == Z_SQL) { break; }
@@ -1280,7 +1286,7 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
                         outSQL.Classification.FillDataFromXML(TBaseXMLOperator.readNodeTreeString(reader));
                     }
                 }
-                while (reader.Read());
+                while (!isEmptyElement && reader.Read());
                 // The SQL id is copied in after the loop because the Classification may be created
                 // before the id attribute is applied.
                 if (outSQL.Classification != null)
@@ -1785,7 +1791,8 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
                         break;
                 }
             }
-            _writer.WriteEndElement();
+            // A full end tag, so that an empty list does not read on past its element.
+            _writer.WriteFullEndElement();
             // Should only have one top node
             if (sQLProfilerCriteria.FilterCriteria != null && sQLProfilerCriteria.FilterCriteria.Count > 1)
             {
@@ -1842,7 +1849,8 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
                 _writer.WriteAttributeString(Z_Include, _db.Include.ToString());
                 _writer.WriteEndElement();
             }
-            _writer.WriteEndElement();
+            // A full end tag, so that an empty list does not read on past its element.
+            _writer.WriteFullEndElement();
             TBaseXMLOperator.WriteNode(_writer, Z_NumberOfSQLFilter, aCriteria.NumberOfSQLFilter.ToString(), true);
             TBaseXMLOperator.WriteNode(_writer, Z_TotalRows, aCriteria.TotalRows.ToString(), false);
             TBaseXMLOperator.WriteNode(_writer, Z_RetrieveRows, aCriteria.RetrieveRows.ToString(), false);

@@ -264,14 +264,17 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL.Models
         /// </summary>
         public ChartOptionSetting Clone()
         {
-            // Properties not listed here keep the constructor values in the copy: TopN percentage,
-            // TopN consumption and the three grid display modes.
             return new ChartOptionSetting()
             {
                 ChartOptionDisplaySQLNumber = this.ChartOptionDisplaySQLNumber,
                 ChartOptionDisplaySQLRange = this.ChartOptionDisplaySQLRange,
                 ChartOptionTopNSettingMode = this.ChartOptionTopNSettingMode,
                 ChartOptionTopNValue = this.ChartOptionTopNValue,
+                ChartOptionTopNPercentageValue = this.ChartOptionTopNPercentageValue,
+                ChartOptionTopNConsumption = this.ChartOptionTopNConsumption,
+                SummaryGridDisplayMode = this.SummaryGridDisplayMode,
+                DetailGridDisplayMode = this.DetailGridDisplayMode,
+                StatisticGridDisplayMode = this.StatisticGridDisplayMode,
                 DisplayGoalName = this.DisplayGoalName,
                 ChartOptionOneCheck = this.ChartOptionOneCheck,
                 ChartOptionFourCheck = this.ChartOptionFourCheck,

@@ -182,12 +182,11 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL.Models
         }
 
         /// <summary>
-        /// The hash comes from the base object, not from ID, so two Groups that are Equal can hash
-        /// differently and a hashed collection may treat them as distinct.
+        /// Hashes the ID, as Equals compares it, so equal Groups hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.ID == null ? 0 : this.ID.GetHashCode();
         }
         #endregion
 

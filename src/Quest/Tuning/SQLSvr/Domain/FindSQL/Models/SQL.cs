@@ -317,7 +317,7 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL.Models
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.ID == null ? 0 : this.ID.GetHashCode();
         }
         #endregion
 
@@ -346,8 +346,11 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL.Models
             if (aSQL.SQLActaulStatList.HasElement())
             {
                 // The statistics are merged into the existing dictionary rather than replaced,
-                // unlike the host list below.
-                FindSQLUtil.MergeStatInfoDictionary(SQLActaulStatList, aSQL.SQLActaulStatList);
+                // unlike the host list below; with none yet, the incoming one is taken.
+                if (SQLActaulStatList == null)
+                    SQLActaulStatList = aSQL.SQLActaulStatList;
+                else
+                    FindSQLUtil.MergeStatInfoDictionary(SQLActaulStatList, aSQL.SQLActaulStatList);
             }
             if (aSQL.SQLActaulStatInHostList.HasElement())
             {

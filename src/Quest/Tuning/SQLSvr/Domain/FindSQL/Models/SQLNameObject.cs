@@ -165,10 +165,10 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL.Models
         {
             SQLNameObject converted = obj as SQLNameObject;
 
-            // If the other side is not a SQLNameObject or still has the sentinel ID, this returns
-            // 1. Otherwise IDs compare numerically, and this instance's own -1 sorts below any
-            // non-negative ID.
-            return ( converted == null || converted.DisplayID == C_Detaul_DisplayID ) ? 1 : DisplayID.CompareTo( converted.DisplayID );
+            // If the other side is not a SQLNameObject, this returns 1. Otherwise IDs compare
+            // numerically, so the sentinel -1 sorts below any non-negative ID and two sentinels
+            // are equal.
+            return ( converted == null ) ? 1 : DisplayID.CompareTo( converted.DisplayID );
         }
     }
 }

@@ -99,10 +99,9 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL.Models
                     // number while RefBatchID becomes blank.
                     if( !string.IsNullOrWhiteSpace( FRefBatchID ) )            // Some fields in the RDB are NULL so the REF can be blank
                     {
-                        // Int32.Parse throws FormatException if the parsed display ID is not an
-                        // integer. The existing FBatchDisplay is updated in place so bindings to
-                        // it stay attached.
-                        FBatchDisplay.DisplayID = Int32.Parse( ParseSQLDisplayID( FRefBatchID ), CultureInfo.CurrentCulture );
+                        // A display ID that is not an integer gives no ID. The existing
+                        // FBatchDisplay is updated in place so bindings to it stay attached.
+                        FBatchDisplay.DisplayID = Int32.TryParse( ParseSQLDisplayID( FRefBatchID ), NumberStyles.Integer, CultureInfo.CurrentCulture, out int batchID ) ? batchID : SQLNameObject.C_Detaul_DisplayID;
                         RaisePropertyChanged( () => RefBatchDisplayName );
                     }
                 }
@@ -134,9 +133,9 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL.Models
 
                     if( !string.IsNullOrWhiteSpace( FRefObjectID ) )          // Some fields in the RDB are NULL so the REF can be blank
                     {
-                        // Same in-place update as for the batch, with the same FormatException if
-                        // the ID does not parse.
-                        FObjectDisplay.DisplayID = Int32.Parse( ParseSQLDisplayID( FRefObjectID ), CultureInfo.CurrentCulture );
+                        // Same in-place update as for the batch, with no ID if the ID does not
+                        // parse.
+                        FObjectDisplay.DisplayID = Int32.TryParse( ParseSQLDisplayID( FRefObjectID ), NumberStyles.Integer, CultureInfo.CurrentCulture, out int objectID ) ? objectID : SQLNameObject.C_Detaul_DisplayID;
                         RaisePropertyChanged( () => RefObjectDisplayName );
                     }
                 }

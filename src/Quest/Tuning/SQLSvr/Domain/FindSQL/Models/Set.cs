@@ -356,8 +356,6 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL.Models
         /// </summary>
         public Set Clone()
         {
-            // Progress, SetAction and SQLCounters are not copied; the clone starts with none of
-            // them.
             Set aSet = new Set()
             {
                 CreateTime = this.CreateTime,
@@ -387,7 +385,10 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL.Models
                 CollectedStatsDictnary = this.CollectedStatsDictnary,
                 TotalCountInServerDictionary = this.TotalCountInServerDictionary,
                 SetChartOptionDictionary = this.SetChartOptionDictionary,
-                ServerStatsDictionary = this.ServerStatsDictionary
+                ServerStatsDictionary = this.ServerStatsDictionary,
+                SQLCounters = this.SQLCounters,
+                Progress = this.FProgress,
+                SetAction = this.FSetAction
             };
 
             return aSet;
@@ -430,7 +431,7 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL.Models
                 SQLCounters = aData.SQLCounters;
             }
 
-            if (aData.DataTypes != null)
+            if (aData.DataTypes.HasElement())
             {
                 DataTypes = aData.DataTypes;
             }
@@ -582,11 +583,11 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL.Models
         }
 
         /// <summary>
-        /// The base hash ignores ID, so sets that are Equal may still hash differently.
+        /// Hashes the ID, as Equals compares it, so equal sets hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.ID == null ? 0 : this.ID.GetHashCode();
         }
 
     }

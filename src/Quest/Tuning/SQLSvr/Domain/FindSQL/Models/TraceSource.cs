@@ -163,7 +163,7 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL.Models
         [System.Diagnostics.CodeAnalysis.SuppressMessage( "Microsoft.Usage", "CA1303:DoNotPassLiteralsAsLocalizedParameters", MessageId = "ERROR: The class declares virtual members that do not override a base class member.", Justification = "This message is never shown." )]
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return System.HashCode.Combine(FSourceType, FSourcePath, FConnectionProfile, FDatabaseName, FSchemaName, FTraceTableName);
         }
     }
 }

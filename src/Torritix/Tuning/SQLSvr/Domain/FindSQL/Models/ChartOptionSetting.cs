@@ -127,9 +127,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
         }
 
         /// <summary>
-        /// Copies the TopN mode and value, display range and number, current consumption, goal name
-        /// and the four checks into a new instance. The percentage, consumption threshold and the
-        /// three grid display modes are not copied and keep their defaults.
+        /// Copies every setting into a new instance.
         /// </summary>
         public ChartOptionSetting Clone()
         {
@@ -141,7 +139,12 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
                 ChartOptionDisplaySQLRange = ChartOptionDisplaySQLRange,
                 ChartOptionTopNSettingMode = ChartOptionTopNSettingMode,
                 ChartOptionTopNValue = ChartOptionTopNValue,
+                ChartOptionTopNPercentageValue = ChartOptionTopNPercentageValue,
+                ChartOptionTopNConsumption = ChartOptionTopNConsumption,
                 ChartCurrentConsumption = ChartCurrentConsumption,
+                SummaryGridDisplayMode = SummaryGridDisplayMode,
+                DetailGridDisplayMode = DetailGridDisplayMode,
+                StatisticGridDisplayMode = StatisticGridDisplayMode,
                 DisplayGoalName = DisplayGoalName,
                 ChartOptionOneCheck = ChartOptionOneCheck,
                 ChartOptionFourCheck = ChartOptionFourCheck,
