@@ -261,6 +261,7 @@ namespace Torritix.Tests
             Assert.Same(kept, settings.ClassificationSummary);
             Assert.Equal(new[] { "1", "2" }, Assert.Single(kept).RefSQLList.Select(s => s.ID));
             Assert.Same(rules, settings.RuleSummary);
+            Assert.Contains(new RuleSummary() { RuleID = "R1" }, new HashSet<RuleSummary>(rules));
             settings.Merge(new ClassificationFilterSettings());
             Assert.Single(settings.RuleSummary);
 

@@ -1485,11 +1485,16 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
 		}
 
 		/// <summary>
-		/// Summaries are matched by rule ID alone, with null IDs equal to each other.
+		/// Summaries are matched by rule ID alone, with null IDs equal to each other, and hash by it.
 		/// </summary>
 		public override bool Equals(Object obj)
 		{
 			return obj is RuleSummary && ((RuleSummary)obj).RuleID == this.RuleID;
+		}
+
+		public override Int32 GetHashCode()
+		{
+			return this.RuleID == null ? 0 : this.RuleID.GetHashCode();
 		}
 	}
 	#endregion Rule Summary Model
