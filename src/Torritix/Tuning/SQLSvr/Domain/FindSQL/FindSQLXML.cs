@@ -11,7 +11,6 @@ using Torritix.Tuning.SQLSvr.Domain.FindSQL.Models;
 using Torritix.Tuning.SQLSvr.Business.Common;
 using Torritix.Tuning.SQLSvr.Domain.Common;
 using Torritix.Tuning.Common.Foundation.Utils;
-using Torritix.Tuning.SQLSvr.Domain.Common;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
