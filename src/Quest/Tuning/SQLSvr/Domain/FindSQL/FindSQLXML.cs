@@ -430,7 +430,7 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
                                     {
                                         // If the Type attribute is missing or unparsable, the
                                         // count is filed under SummaryPage.TopSQL.
-                                        Enum.TryParse(reader.Value.ToString(), out _page);
+                                        Enum.TryParse(reader.Value, out _page);
                                     }
                                 }
 
@@ -831,7 +831,7 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
                         {
                             if (reader.Name == Z_Type)
                             {
-                                Enum.TryParse(reader.Value.ToString(), out _summaryPage);
+                                Enum.TryParse(reader.Value, out _summaryPage);
                                 // The page must be set before any Stat child is read; a Stat
                                 // without a preceding Type attribute looks up an absent key and
                                 // throws KeyNotFoundException.
@@ -1019,7 +1019,7 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
                         {
                             if (reader.Name == Z_id)
                             {
-                                outBatch.ID = reader.Value.ToString();
+                                outBatch.ID = reader.Value;
                             }
                         }
                     }
@@ -1081,7 +1081,7 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
                         {
                             if (reader.Name == Z_id)
                             {
-                                outDBObj.ID = reader.Value.ToString();
+                                outDBObj.ID = reader.Value;
                             }
                         }
                     }
@@ -1203,7 +1203,7 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
                         {
                             if (reader.Name == Z_id)
                             {
-                                outSQL.ID = reader.Value.ToString();
+                                outSQL.ID = reader.Value;
                             }
                             if (reader.Name == Z_type)
                             {

@@ -402,7 +402,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                             }
                             else if (reader.Name == Z_SQLProfiler)
                             {
-                                outGroupCounter.SQLProfilerCount = Convert.ToInt32(reader.Value); ;
+                                outGroupCounter.SQLProfilerCount = Convert.ToInt32(reader.Value);
                             }
                         }
                         outGroup.GroupCounter = outGroupCounter;
@@ -493,7 +493,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                             {
                                 if (reader.Name == Z_Type)
                                 {
-                                    Enum.TryParse<SummaryPage>(reader.Value.ToString(), out wlType);
+                                    Enum.TryParse<SummaryPage>(reader.Value, out wlType);
                                 }
                             }
 
@@ -800,7 +800,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                                         {
                                             // An unparsable type falls back to the previous value
                                             // of classType, which starts at the enum default.
-                                            Enum.TryParse<TClassificationType>(reader.Value.ToString(), out classType);
+                                            Enum.TryParse<TClassificationType>(reader.Value, out classType);
                                         }
                                     }
                                     else if (reader.IsStartElement(Z_SQLCount))
@@ -1042,7 +1042,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                         {
                             if (reader.Name == Z_type)
                             {
-                                Enum.TryParse<SummaryPage>(reader.Value.ToString(), out summaryType);
+                                Enum.TryParse<SummaryPage>(reader.Value, out summaryType);
                                 if (!OutRecoPointsDict.ContainsKey(summaryType))
                                 {
                                     Dictionary<string, ObservableCollection<RecommendPointItem>> recoPoints = new Dictionary<string, ObservableCollection<RecommendPointItem>>();
@@ -1057,7 +1057,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                         {
                             if (reader.Name == Z_Goal)
                             {
-                                goalName = reader.Value.ToString();
+                                goalName = reader.Value;
                                 Dictionary<String, ObservableCollection<RecommendPointItem>> recoPoints = OutRecoPointsDict[summaryType];
                                 if (recoPoints != null && !recoPoints.ContainsKey(goalName))
                                 {
@@ -1076,19 +1076,19 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                             if (reader.Name == Z_SQLPoint)
                             {
                                 int recSQL;
-                                int.TryParse(reader.Value.ToString(), out recSQL);
+                                int.TryParse(reader.Value, out recSQL);
                                 recPItem.SQLID = recSQL;
                             }
                             else if (reader.Name == Z_TotalSQL)
                             {
                                 int totalSQL;
-                                int.TryParse(reader.Value.ToString(), out totalSQL);
+                                int.TryParse(reader.Value, out totalSQL);
                                 recPItem.TotalSQL = totalSQL;
                             }
                             else if (reader.Name == Z_TotalConsume)
                             {
                                 long totalConsum;
-                                long.TryParse(reader.Value.ToString(), out totalConsum);
+                                long.TryParse(reader.Value, out totalConsum);
                                 recPItem.TotalConsum = totalConsum;
                             }
                             else if (reader.Name == Z_TotalPercent)
@@ -1384,7 +1384,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                         {
                             if (reader.Name == Z_Type)
                             {
-                                Enum.TryParse<SummaryPage>(reader.Value.ToString(), out type);
+                                Enum.TryParse<SummaryPage>(reader.Value, out type);
                                 collectStates[type] = state;
                             }
                         }
@@ -1439,7 +1439,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                     else if (reader.IsStartElement(Z_ChartTopNSettingValue))
                     {
                         int value = 0;
-                        Int32.TryParse(TBaseXMLOperator.readNodeValue(reader), out value); ;
+                        Int32.TryParse(TBaseXMLOperator.readNodeValue(reader), out value);
                         chartSetting[type].ChartOptionTopNValue = value;
                     }
                     else if (reader.IsStartElement(Z_ChartCurrentConsumption))
@@ -1461,12 +1461,12 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                     else if (reader.IsStartElement(Z_ChartDisplaySQLNumber))
                     {
                         int value = 0;
-                        Int32.TryParse(TBaseXMLOperator.readNodeValue(reader), out value); ;
+                        Int32.TryParse(TBaseXMLOperator.readNodeValue(reader), out value);
                         chartSetting[type].ChartOptionDisplaySQLNumber = value;
                     }
                     else if (reader.IsStartElement(Z_ChartTopNPercentageValue))
                     {
-                        chartSetting[type].ChartOptionTopNPercentageValue = TBaseCommon.TryParseDoubleWithConversion(TBaseXMLOperator.readNodeValue(reader)); ;
+                        chartSetting[type].ChartOptionTopNPercentageValue = TBaseCommon.TryParseDoubleWithConversion(TBaseXMLOperator.readNodeValue(reader));
                     }
                     else if (reader.IsStartElement(Z_ChartOptionTopNConsumption))
                     {
@@ -1637,7 +1637,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                         {
                             if (reader.Name == Z_id)
                             {
-                                outBatch.ID = reader.Value.ToString();
+                                outBatch.ID = reader.Value;
                             }
                         }
                     }
@@ -1711,7 +1711,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                         {
                             if (reader.Name == Z_id)
                             {
-                                outDBObj.ID = reader.Value.ToString();
+                                outDBObj.ID = reader.Value;
                             }
                         }
                     }
@@ -1876,7 +1876,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                         {
                             if (reader.Name == Z_id)
                             {
-                                outSQL.ID = reader.Value.ToString();
+                                outSQL.ID = reader.Value;
                             }
                             else if (reader.Name == Z_type)
                             {
@@ -2197,7 +2197,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                     // Exit the loop for End-Element "SourceConnectionProfile"
                     if ((reader.NodeType == XmlNodeType.EndElement) && (reader.Name == Z_SourceConnectionProfile))
                     {
-                        break; ;
+                        break;
                     }
                     reader.MoveToContent(); // We found the end of current tag("/>")
 
@@ -2234,7 +2234,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                     // Exit the loop for End-Element "OriginalConnectionProfile"
                     if ((reader.NodeType == XmlNodeType.EndElement) && (reader.Name == Z_OriginalConnectionProfile))
                     {
-                        break; ;
+                        break;
                     }
                     reader.MoveToContent(); // We found the end of current tag("/>")
 
@@ -2335,7 +2335,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                         do
                         {
                             // Exit the loop for End-Element "Servers"
-                            if (reader.NodeType == XmlNodeType.EndElement && reader.Name == Z_Severs) break; ;
+                            if (reader.NodeType == XmlNodeType.EndElement && reader.Name == Z_Severs) break;
                             reader.MoveToContent();
                             if (reader.IsStartElement(Z_Sever))
                             {

@@ -156,7 +156,7 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL.Models
             {
                 if (FSQLActaulStatList != value)
                 {
-                    FSQLActaulStatList = value; ;
+                    FSQLActaulStatList = value;
                 }
             }
         }
