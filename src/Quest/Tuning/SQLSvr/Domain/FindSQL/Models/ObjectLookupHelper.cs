@@ -15,11 +15,7 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL.Models
         public static Group GroupLookupByConnectionProfile(
             this IEnumerable<Group> aGroups, string aConnecitonProfile)
         {
-            Group theResult = null;
-
-            theResult = aGroups.SingleOrDefault(e => e.ConnecitonProfile == aConnecitonProfile);
-
-            return theResult;
+            return aGroups.SingleOrDefault(e => e.ConnecitonProfile == aConnecitonProfile);
         }
     }
 }

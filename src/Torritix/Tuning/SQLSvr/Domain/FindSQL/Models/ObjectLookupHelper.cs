@@ -10,9 +10,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL.Models
         /// </summary>
         public static Group GroupLookupByConnectionProfile(this IEnumerable<Group> aGroups, string aConnecitonProfile)
         { 
-            Group aResult = null;
-            aResult = aGroups.SingleOrDefault(e => e.ConnecitonProfile == aConnecitonProfile);
-            return aResult;
+            return aGroups.SingleOrDefault(e => e.ConnecitonProfile == aConnecitonProfile);
         }
     }
 }
