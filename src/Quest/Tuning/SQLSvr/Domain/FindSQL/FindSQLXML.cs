@@ -175,8 +175,8 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
         private static string Z_Schema = "Schema";
         private static string Z_PassWord = "Password";
         private static string Z_Set = "Set";
-        private static string Z_Severs = "Servers";
-        private static string Z_Sever = "Server";
+        private static string Z_Servers = "Servers";
+        private static string Z_Server = "Server";
         private static string Z_LoginName = "LoginName";
         private static string Z_ShowHelp = "ShowHelp";
         private static string Z_HelpTopicID = "HelpTopicID";
@@ -294,17 +294,17 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
         private static void Read(XmlReader reader, out Group outGroup)
         {
             outGroup = null;
-            if (TBaseXMLOperator.gotoNode(reader, Z_Sever))
+            if (TBaseXMLOperator.gotoNode(reader, Z_Server))
             {
                 outGroup = new Group();
                 do
                 {
                     // The end check comes before MoveToContent so the closing tag of this element
                     // ends the loop and is not treated as content.
-                    if (reader.NodeType == XmlNodeType.EndElement && reader.Name == Z_Sever) break;
+                    if (reader.NodeType == XmlNodeType.EndElement && reader.Name == Z_Server) break;
 
                     reader.MoveToContent();
-                    if (reader.IsStartElement(Z_Sever))
+                    if (reader.IsStartElement(Z_Server))
                     {
                         while (reader.MoveToNextAttribute())
                         {
@@ -1611,14 +1611,14 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
             {
                 using (XmlReader xreader = XmlReader.Create(reader, TSQLSvrCommonXml.ReaderSettings))
                 {
-                    if (TBaseXMLOperator.gotoNode(xreader, Z_Severs))
+                    if (TBaseXMLOperator.gotoNode(xreader, Z_Servers))
                     {
                         outGroups = new ObservableCollection<Group>();
                         do
                         {
-                            if (xreader.NodeType == XmlNodeType.EndElement && xreader.Name == Z_Severs) break;
+                            if (xreader.NodeType == XmlNodeType.EndElement && xreader.Name == Z_Servers) break;
                             xreader.MoveToContent();
-                            if (xreader.IsStartElement(Z_Sever) )
+                            if (xreader.IsStartElement(Z_Server) )
                             {
                                 Group group;
                                 Read(xreader, out group);
@@ -1869,7 +1869,7 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
                 using (XmlWriter _writer = XmlWriter.Create(sb, TSQLSvrCommonXml.WriterSettings))
                 {
                     _writer.WriteStartDocument();
-                    _writer.WriteStartElement(Z_Severs);
+                    _writer.WriteStartElement(Z_Servers);
                     foreach (Group _item in aGroups)
                     {
                         Write(_writer, _item);
@@ -1889,7 +1889,7 @@ namespace Quest.Tuning.SQLSvr.Domain.FindSQL
         /// </summary>
         private static void Write(XmlWriter _Writer, Group aGroup)
         {
-            _Writer.WriteStartElement(Z_Sever);
+            _Writer.WriteStartElement(Z_Server);
 
             if (!string.IsNullOrEmpty(aGroup.ID))
             {

@@ -62,8 +62,8 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
         private static string Z_PassWord = "Password";
 
         private static string Z_Set = "Set";
-        private static string Z_Severs = "Servers";
-        private static string Z_Sever = "Server";
+        private static string Z_Servers = "Servers";
+        private static string Z_Server = "Server";
         private static string Z_LoginName = "LoginName";
 
         private static string Z_ShowHelp = "ShowHelp";
@@ -329,20 +329,20 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
         //==============================================================================
         private static void Read(XmlReader reader, out Group outGroup)
         {
-            if (TBaseXMLOperator.gotoNode(reader, Z_Sever))
+            if (TBaseXMLOperator.gotoNode(reader, Z_Server))
             {
                 outGroup = new Group();
                 do
                 {
-                    // Exit the loop for End-Element "Sever"
-                    if ((reader.NodeType == XmlNodeType.EndElement) && (reader.Name == Z_Sever))
+                    // Exit the loop for End-Element "Server"
+                    if ((reader.NodeType == XmlNodeType.EndElement) && (reader.Name == Z_Server))
                     {
                         break;
                     }
 
                     reader.MoveToContent();
 
-                    if (reader.IsStartElement(Z_Sever))
+                    if (reader.IsStartElement(Z_Server))
                     {
                         // There are 2 attributes for this node: "id" and "FSType"
                         while (reader.MoveToNextAttribute())
@@ -2329,15 +2329,15 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
             {
                 using (XmlReader reader = XmlReader.Create(stringReader, TSQLSvrCommonXml.ReaderSettings))
                 {
-                    if (TBaseXMLOperator.gotoNode(reader, Z_Severs))
+                    if (TBaseXMLOperator.gotoNode(reader, Z_Servers))
                     {
                         outGroups = new ObservableCollection<Group>();
                         do
                         {
                             // Exit the loop for End-Element "Servers"
-                            if (reader.NodeType == XmlNodeType.EndElement && reader.Name == Z_Severs) break;
+                            if (reader.NodeType == XmlNodeType.EndElement && reader.Name == Z_Servers) break;
                             reader.MoveToContent();
-                            if (reader.IsStartElement(Z_Sever))
+                            if (reader.IsStartElement(Z_Server))
                             {
                                 Group newGroup;
                                 Read(reader, out newGroup);
@@ -2580,7 +2580,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
                 {
                     // Start Root Node
                     writer.WriteStartDocument();
-                    writer.WriteStartElement(Z_Severs);
+                    writer.WriteStartElement(Z_Servers);
                     foreach (Group aGroup in aGroups)
                     {
                         Write(writer, aGroup);
@@ -2596,7 +2596,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
         private static void Write(XmlWriter _Writer, Group aGroup)
         {
             //Group
-            _Writer.WriteStartElement(Z_Sever);
+            _Writer.WriteStartElement(Z_Server);
 
             //Group attribute
             if (!string.IsNullOrEmpty(aGroup.ID))
