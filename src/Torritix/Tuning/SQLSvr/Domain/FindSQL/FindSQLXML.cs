@@ -104,7 +104,7 @@ namespace Torritix.Tuning.SQLSvr.Domain.FindSQL
         private static string Z_FilterSetting = "FilterSetting";
       
         public static DateTime DEFAULT_ENGINE_DATETIME = TBaseCommon.StrToDateTimeWithConversion("0");
-        public static TimeSpan DEFAULT_TIMESPAN = new TimeSpan(0);
+        public static TimeSpan DEFAULT_TIMESPAN = TimeSpan.Zero;
         private static string Z_Sets = "Sets";
         private static string Z_Count = "Count";
         private static string Z_PlanCache = "PlanCache";
